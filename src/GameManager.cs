@@ -52,6 +52,8 @@ public class GameManager : MonoBehaviour
         }
         if (gameOver)
         {
+            if (!Block && pigNumb > 0)
+                audio.GoodEnd();
             Block = true;
             if (pigNumb > 0)
             {
