@@ -56,6 +56,8 @@ public class JobTests
         Assert.Contains("on screen: Bar\n", Play("wait 30", "look"));
         Assert.True(GameManager.instance.wind.activeInHierarchy);
         Assert.Contains("on screen: Bar Screens Win MainMenu PlayAgain Exit\nstock", Play("wait 3", "look"));
+        Play("wait 1");
+        Assert.Single(Regex.Matches(heard.ToString(), "story plays endGood\nwolf plays wolfWin"));
     }
 
     [Fact]
