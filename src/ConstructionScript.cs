@@ -95,6 +95,7 @@ public class ConstructionScript : MonoBehaviour
                     if (hit.collider.gameObject.layer == LayerMask.NameToLayer("Element"))
                     {
                         createdObject = hit.collider.gameObject;
+                        lastResourceName = createdObject.name;
                         rb = createdObject.gameObject.GetComponent<Rigidbody2D>();
                         rb.simulated = false;
                         zRotation = 0;
@@ -133,6 +134,7 @@ public class ConstructionScript : MonoBehaviour
         cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint) + offset;
         Vector3 spawnPosition = cursorPosition;
         createdObject = Instantiate(thing, spawnPosition, Quaternion.identity);
+        createdObject.name = lastResourceName;
         rb = createdObject.gameObject.GetComponent<Rigidbody2D>();
         rb.constraints = RigidbodyConstraints2D.FreezeRotation;
         rb.simulated = false;

@@ -14,6 +14,7 @@ public class Wind : MonoBehaviour
 
     private void FixedUpdate()
     {
+        things.RemoveAll(thing => thing == null);
         foreach (Rigidbody2D thing in things)
         {
             thing.AddForce(Vector3.right * force, ForceMode2D.Impulse);

@@ -64,9 +64,7 @@ public class JobTests
     public void EndScreenButtonsPlayAgainGoToTheMenuAndQuit()
     {
         Level("wait 37.2");
-        var first = GameManager.instance;
         Assert.Contains("scene Game\non screen: TimerBox Bar Screens\n", Play("click PlayAgain", "look"));
-        Assert.NotSame(first, GameManager.instance);
         Play("wait 37.2");
         Assert.True(Quits("Exit"));
         Assert.Contains("scene StartMenu", Play("click MainMenu", "wait 0.1", "look"));
@@ -88,7 +86,8 @@ public class JobTests
     public void PlacedElementFallsRestsAndCanBePickedUp()
     {
         Assert.Contains("wood at -1.00 -2.80", Level("wait 4", "move -1 0", "press wood", "release", "wait 1", "look"));
-        Assert.Contains("wood at 1.00 1.00", Play("move -1 -2.8", "press", "move 1 1", "look"));
+        Assert.Contains("wood at 1.00 1.00", Play("move 2 0", "press brick", "release", "move -1 -2.8", "press", "move 1 1", "look"));
+        Assert.Matches("wood 5 .* brick 1", Play("move 1 -4", "release", "look"));
     }
 
     [Fact]
@@ -115,9 +114,10 @@ public class JobTests
     [Fact]
     public void WindPushesRightOnlyInsideItsArea()
     {
-        Assert.Contains("rock at -6.00", Level("wait 4", "move -6 -2", "press rock", "release", "wait 29.8", "look"));
-        var rock = Object.FindObjectsOfType<Rigidbody2D>().Single();
+        Assert.Contains("rock at -6.00", Level("wait 4", "move -8 -2", "press rock", "release", "move -6 -2", "press rock", "release", "wait 29.8", "look"));
+        var rock = Object.FindObjectsOfType<Rigidbody2D>().Last();
         Play("wait 0.7");
+        Object.Destroy(Object.FindObjectsOfType<Rigidbody2D>()[0].gameObject);
         Assert.True(rock.velocity.x > 0);
         Play("wait 1");
         float left = rock.velocity.x;

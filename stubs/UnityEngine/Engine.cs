@@ -90,7 +90,7 @@ namespace UnityEngine
     public static class Input
     {
         public static Vector3 mousePosition;
-        public static float horizontal, vertical;
+        public static float horizontal;
         static bool? button;
 
         // Not Unity's: example/ presses (true) or lets go (false) of the mouse button; it reads so for one frame.
@@ -98,7 +98,7 @@ namespace UnityEngine
 
         public static bool GetButtonDown(string buttonName) => button == true;
         public static bool GetButtonUp(string buttonName) => button == false;
-        public static float GetAxis(string axisName) => axisName == "Horizontal" ? horizontal : vertical;
+        public static float GetAxis(string axisName) => axisName == "Horizontal" ? horizontal : 0;
     }
 
     public class Camera
@@ -107,7 +107,7 @@ namespace UnityEngine
         public static Camera main = new Camera();
 
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
-        public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = position, direction = new Vector3(0, 0, 1) };
+        public Ray ScreenPointToRay(Vector3 position) => new Ray { origin = position };
     }
 
     public struct Ray

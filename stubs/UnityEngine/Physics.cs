@@ -21,7 +21,7 @@ namespace UnityEngine
         public bool simulated = true;
         public RigidbodyConstraints2D constraints;
 
-        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force;
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += this ? force : throw new System.NullReferenceException();
     }
 
     public class Collider2D : Component
