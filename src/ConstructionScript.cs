@@ -96,7 +96,7 @@ public class ConstructionScript : MonoBehaviour
                     {
                         createdObject = hit.collider.gameObject;
                         lastResourceName = createdObject.name;
-                        rb = createdObject.gameObject.GetComponent<Rigidbody2D>();
+                        rb = createdObject.GetComponent<Rigidbody2D>();
                         rb.simulated = false;
                         zRotation = 0;
                     }
@@ -135,7 +135,7 @@ public class ConstructionScript : MonoBehaviour
         Vector3 spawnPosition = cursorPosition;
         createdObject = Instantiate(thing, spawnPosition, Quaternion.identity);
         createdObject.name = lastResourceName;
-        rb = createdObject.gameObject.GetComponent<Rigidbody2D>();
+        rb = createdObject.GetComponent<Rigidbody2D>();
         rb.constraints = RigidbodyConstraints2D.FreezeRotation;
         rb.simulated = false;
         zRotation = 0;
