@@ -132,8 +132,7 @@ public class ConstructionScript : MonoBehaviour
         
         cursorPoint = new Vector3(Input.mousePosition.x, Input.mousePosition.y, 0);
         cursorPosition = Camera.main.ScreenToWorldPoint(cursorPoint) + offset;
-        Vector3 spawnPosition = cursorPosition;
-        createdObject = Instantiate(thing, spawnPosition, Quaternion.identity);
+        createdObject = Instantiate(thing, cursorPosition, Quaternion.identity);
         createdObject.name = lastResourceName;
         rb = createdObject.GetComponent<Rigidbody2D>();
         rb.constraints = RigidbodyConstraints2D.FreezeRotation;
