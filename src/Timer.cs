@@ -26,7 +26,6 @@ public class Timer
 
         if (timer>0)
         {
-            msec = (int)(timer * 100);
             minutesValue = msec / 6000;
             secondsValue = ((msec % 6000) / 100);
             msecondsValue = (msec % 100);
