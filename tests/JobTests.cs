@@ -8,7 +8,7 @@ using Object = UnityEngine.Object;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each job of shared/JOBS.md played through example/'s scenes, as a player types it.
+// Each of the game's jobs played through example/'s scenes, as a player types it.
 public class JobTests
 {
     readonly StringWriter heard = new StringWriter();
